@@ -1,0 +1,45 @@
+using System;
+
+namespace GoogleMobileAds.Common
+{
+    using GoogleMobileAds.Api;
+
+    // Defines the client interface for all supported banner ads.
+    internal interface IBannerClient
+    {
+        // Occurs when an ad for the currently configured ad unit ID is received, and can be
+        // retrieved by calling CreateBannerView.
+        event EventHandler<EventArgs> OnAdLoaded;
+
+        // Occurs when an ad for the currently configured ad unit ID could not be received.
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        // Occurs when an ad for the currently configured ad unit ID will cover the entire screen.
+        event EventHandler<EventArgs> OnAdOpening;
+
+        // Occurs when the user subsequently closes the full-screen ad.
+        event EventHandler<EventArgs> OnAdClosed;
+
+        // Occurs when an AdMob ad would cause the user to leave the current app to be shown.
+        // This event is only intended for use in higher precision ad unit implementations.
+        event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        // Creates a banner view with a specific position on the screen.
+        void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position);
+
+        // Creates a banner view with a specific ad size and (x,y) coordinates.
+        void CreateBannerView(string adUnitId, AdSize adSize, int x, int y);
+
+        // Causes a banner ad to be loaded into the previously created banner view.
+        void LoadAd(AdRequest request);
+
+        // Shows the current banner view.
+        void ShowBannerView();
+
+        // Hides the current banner view.
+        void HideBannerView();
+
+        // Destroys the current banner view.
+        void DestroyBannerView();
+    }
+}
