@@ -48,7 +48,8 @@ public class ButtonControl : MonoBehaviour {
 
     public void OnDestroy()
     {
-        _instance = null;
+        if (_instance == this)
+            _instance = null;
     }
 
     // Use this for initialization

@@ -65,7 +65,7 @@ public class EnemyPartControl : MonoBehaviour
                 // does not turn the enemy again and again.
                 if (collision.gameObject.tag == "wall"
                        && enemy.memnamewall != collision.gameObject.name
-                       && enemy.enemyStateFight == PlayState.ReadyToMove
+                       && enemy.enemyStateFight == PlayState.Free
                        && enemy.flagchangeVelocity <= 0)
                 {
                     enemy.memnamewall = collision.gameObject.name;
@@ -134,14 +134,14 @@ public class EnemyPartControl : MonoBehaviour
 
     /// <summary>
     /// Caches the EnemyControl found on the parent, or on the grandparent when the parent's name
-    /// lacks "enemy". The lookup only runs while the cache is still null.
+    /// lacks "Enemy". The lookup only runs while the cache is still null.
     /// </summary>
     public void getEneymyController()
     {
         if (enemy == null)
         {
             Transform transform = this.transform.parent;
-            if (transform.gameObject.name.Contains("enemy") == false)
+            if (transform.gameObject.name.Contains("Enemy") == false)
             {
                 transform = transform.parent;
             }

@@ -53,8 +53,8 @@ public class PlayerPartControl : MonoBehaviour
                     }
                     EnemyControl ec = TranferPartOfControl.GetComponent<EnemyControl>();
 
-                    if (Playercontrol.Instance.playerStateFight == PlayState.ReadyToMove
-                        && ec.enemyStateFight == PlayState.ReadyToMove)
+                    if (Playercontrol.Instance.playerStateFight == PlayState.Free
+                        && ec.enemyStateFight == PlayState.Free)
                     {
                        
                         Vector3 vector = Playercontrol.Instance.head.transform.position - ec.bodyControl.transform.position;
@@ -75,14 +75,14 @@ public class PlayerPartControl : MonoBehaviour
                         ec.getbodyControlRigidbody().AddForce(Vector2.zero);
                         ec.getbodyControlRigidbody().velocity = -vector;
                     }
-                    if (ec.enemyStateFight == PlayState.ReadyToMove)
+                    if (ec.enemyStateFight == PlayState.Free)
                     {
                         ec.enemyStateFight = PlayState.Collison;
                         // The clash puts the fighters into the Collison state, with
                         // count4Collision set to 24.
                         Playercontrol.Instance.count4Collision = 24;
                     }
-                    if (Playercontrol.Instance.playerStateFight == PlayState.ReadyToMove)
+                    if (Playercontrol.Instance.playerStateFight == PlayState.Free)
                     {
                         Playercontrol.Instance.playerStateFight = PlayState.Collison;
                         Playercontrol.Instance.count4Collision = 24;
