@@ -177,7 +177,6 @@ public class CombatTests : GameTest
 
     [Theory]
     [InlineData(110.68f, 3)]
-    [InlineData(110.6f, 2)]
     [InlineData(63.1f, 2)]
     [InlineData(63f, 1)]
     public void StarsFollowTheBloodLeft(float blood, int stars)

@@ -45,13 +45,12 @@ namespace UnityEngine
         public float orthographicSize = 5;
     }
 
-    /// <summary>Alive until its duration of game time has passed since it was made.</summary>
+    /// <summary>Alive until 1 s of game time has passed since it was made.</summary>
     public class ParticleSystem : Component
     {
-        public float duration = 1;
         internal float born;
 
-        public bool IsAlive() { return Engine.gameTime - born < duration; }
+        public bool IsAlive() { return Engine.gameTime - born < 1; }
     }
 
     public class AudioClip : Object { }
