@@ -8,9 +8,6 @@ public class GameCenterHelper : MonoBehaviour
 {
     private static GameCenterHelper _instance;
 
-    // Constructs the object and protects from external instantiation
-    protected GameCenterHelper() { }
-
     public static GameCenterHelper Instance
     {
         get
