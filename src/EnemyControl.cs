@@ -160,6 +160,12 @@ public class EnemyControl : MonoBehaviour {
             listbd[x].GetComponent<Collider2D>().sharedMaterial = myMaterial;
         }
 
+        // A charge ends with the enemy, so it no longer counts toward countEnemyMoveFight.
+        if (stateMove == 1 && Playercontrol.Instance.countEnemyMoveFight > 0)
+        {
+            Playercontrol.Instance.countEnemyMoveFight--;
+        }
+        stateMove = 0;
         enemyStateFight = PlayState.Die;
         tDie = 5f;
 
@@ -326,7 +332,7 @@ public class EnemyControl : MonoBehaviour {
                         if (Playercontrol.listEnemy[x].stateMove == 1 || flag == 5)
                         {
                             int v = inpart(Playercontrol.listEnemy[x].transform.FindChild("head").position);
-                            maphc[x] = v;
+                            maphc[v] = v;
                         }
                         
                     } 

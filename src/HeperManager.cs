@@ -233,7 +233,12 @@ public class HeperManager : MonoBehaviour
 
     public void admodeLoadFail(object sender, AdFailedToLoadEventArgs args)
     {
-        // Dropping the reference makes the next showAdmode start a new load.
+        // The failed interstitial is destroyed, and dropping the reference makes the next
+        // showAdmode start a new load.
+        if (admodeInterstitial != null)
+        {
+            admodeInterstitial.Destroy();
+        }
         admodeInterstitial = null;
         Debug.Log("AdsControl: admodeLoadFail");
     }

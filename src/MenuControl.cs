@@ -129,12 +129,14 @@ public class MenuControl : MonoBehaviour
 
         if (isSoundOnIntValue == 1)
         {
-            // Unlike Start, this assumes SoundBgControl.Instance exists.
-            SoundBgControl.Instance.playbg();
+            // As in Start, the background sound object may be absent.
+            if (SoundBgControl.Instance != null)
+                SoundBgControl.Instance.playbg();
         }
         else
         {
-            SoundBgControl.Instance.stopbg();
+            if (SoundBgControl.Instance != null)
+                SoundBgControl.Instance.stopbg();
 
         }
     }

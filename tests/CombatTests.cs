@@ -165,6 +165,7 @@ public class CombatTests : GameTest
         Assert.Equal(PlayState.Die, first.enemyStateFight);
         Assert.Equal(MatchState.Playing, pc.stateMatch);
         Assert.Equal(1, pc.countEnemy);
+        Assert.Equal(1, pc.countEnemyMoveFight);
         Engine.RunFrames(60);
         Assert.True(first.gameObject.activeSelf);
         Assert.True(RunUntil(() => !first.gameObject.activeSelf));
