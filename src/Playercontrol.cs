@@ -93,10 +93,10 @@ public class Playercontrol : MonoBehaviour {
             countTimePlaying += Time.unscaledDeltaTime;
             // The cast applies before the division. For example, 125.7 s becomes 125, which gives
             // 2 min and 5 s, shown as "02:05".
-            int msinute = (int)countTimePlaying / 60;
+            int minute = (int)countTimePlaying / 60;
             int second = (int)countTimePlaying % 60;
 
-            clockTimePlay.text = string.Format("{0:00}:{1:00}", msinute, second);
+            clockTimePlay.text = string.Format("{0:00}:{1:00}", minute, second);
             detectZoomCamera();
         }
         else if (stateMatch == MatchState.Lose || stateMatch == MatchState.Win )
@@ -183,19 +183,19 @@ public class Playercontrol : MonoBehaviour {
     public void detectZoomCamera()
     {        
         // This needs children named "body_2" and "head" on the player and on every enemy.
-        Vector3 widthP = transform.FindChild("body_2").position;
-        Vector3 widthHP = transform.FindChild("head").position;
+        Vector3 bodyPlayer = transform.FindChild("body_2").position;
+        Vector3 headPlayer = transform.FindChild("head").position;
 
-        Vector3 centerPos = widthP;        
+        Vector3 centerPos = bodyPlayer;        
         float max = 0;        
 
         for (int i=0; i<listEnemy.Count; i++)
         {
-            Vector3 widthE = listEnemy[i].gameObject.transform.FindChild("body_2").position;
-            Vector3 widthHE = listEnemy[i].gameObject.transform.FindChild("head").position;
-            Vector3 vt1 = widthE - widthP;
-            Vector3 vt2 = widthHE - widthHP;
-            centerPos += widthE;
+            Vector3 bodyEnemy = listEnemy[i].gameObject.transform.FindChild("body_2").position;
+            Vector3 headEnemy = listEnemy[i].gameObject.transform.FindChild("head").position;
+            Vector3 vt1 = bodyEnemy - bodyPlayer;
+            Vector3 vt2 = headEnemy - headPlayer;
+            centerPos += bodyEnemy;
             float d1 = vt1.magnitude;
             float d2 = vt2.magnitude;
             // The spread is the larger of the body-to-body and head-to-head distances, taking the
@@ -214,8 +214,8 @@ public class Playercontrol : MonoBehaviour {
         // a spread of 11.5 gives 4 * 8.5 / 17 + 3.5 = 5.5. updateCamera never goes above 7.
         if (max > 20) max = 20;
         else if (max < 3) max = 3;
-        if (min > max) min = max;
-        if (max > MAX) MAX = max;
+        if (minSpread > max) minSpread = max;
+        if (max > maxSpread) maxSpread = max;
         sizeCamera = 4*(max-3)/17f +3.5f;
         // The centre is the mean of the player's and all enemies' body_2 positions. With no
         // enemies it is the player's position.
@@ -223,8 +223,8 @@ public class Playercontrol : MonoBehaviour {
         // A z of -10 keeps the camera in front of the 2D scene.
         myCamera.transform.position = new Vector3(centerPos.x, centerPos.y, -10);
     }
-    private float MAX;
-    private float min = 100f;
+    private float maxSpread;
+    private float minSpread = 100f;
     //Do update Camera
     public void updateCamera()
     {
@@ -391,55 +391,55 @@ public class Playercontrol : MonoBehaviour {
         head_rb.angularVelocity = head_rb.angularVelocity / ratio;
         head_rb.AddForce(Vector2.zero);
 
-        Rigidbody2D body1_rd = body1.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        Rigidbody2D part_rb = body1.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = body2.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = body2.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = hand_r1.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = hand_r1.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = hand_r2.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = hand_r2.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = hand_l1.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = hand_l1.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = hand_l2.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = hand_l2.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = leg_r1.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = leg_r1.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = leg_r2.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = leg_r2.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = leg_l1.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = leg_l1.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
 
-        body1_rd = leg_l2.GetComponent<Rigidbody2D>();
-        body1_rd.velocity = body1_rd.velocity / ratio;
-        body1_rd.angularVelocity = body1_rd.angularVelocity / ratio;
-        body1_rd.AddForce(Vector2.zero);
+        part_rb = leg_l2.GetComponent<Rigidbody2D>();
+        part_rb.velocity = part_rb.velocity / ratio;
+        part_rb.angularVelocity = part_rb.angularVelocity / ratio;
+        part_rb.AddForce(Vector2.zero);
         
     }
 
@@ -456,8 +456,7 @@ public class Playercontrol : MonoBehaviour {
         TotalBloodEnemy = arrBloodEnemy[level];
         for (int i=0; i<listEnemy.Count; i++)
         {
-            EnemyControl ec = listEnemy[i];
-            ec.init();
+            listEnemy[i].init();
         }
         countEnemy = listEnemy.Count;
         countTimePlaying = 0;
