@@ -23,9 +23,9 @@ public class EnemyControl : MonoBehaviour {
     public PhysicsMaterial2D myMaterial;
     public string memnamewall = string.Empty;
     
-    float tcheckmovee = 0;
+    float tCheckMove = 0;
 
-    Vector3 poscheckmovee = new Vector3(0, 0, 0);
+    Vector3 posCheckMove = new Vector3(0, 0, 0);
 
     public int stateMove;
 
@@ -195,50 +195,50 @@ public class EnemyControl : MonoBehaviour {
         GameObject l1leg = lleg.transform.FindChild("leg_1").gameObject;
         GameObject l2leg = lleg.transform.FindChild("leg_2").gameObject;
         // Damping divisor: a limb speed of 5 becomes 0.0005.
-        float x = 10000;
+        float ratio = 10000;
         Rigidbody2D rh = head.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = body1.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = body2.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = rhand1.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = rhand2.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = lhand1.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = lhand2.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = r1leg.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = r2leg.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = l1leg.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         rh = l2leg.GetComponent<Rigidbody2D>();
-        rh.velocity = (rh.velocity) / x;
-        rh.angularVelocity = rh.angularVelocity / x;
+        rh.velocity = rh.velocity / ratio;
+        rh.angularVelocity = rh.angularVelocity / ratio;
         rh.AddForce(Vector2.zero);
         findDirectionMove(4);
 
@@ -260,20 +260,20 @@ public class EnemyControl : MonoBehaviour {
     {
         // If the head stays within 0.25 on both axes for 1 s, the enemy counts as stuck and
         // re-aims with flag 3.
-        Vector3 tranp = transform.FindChild("head").position;
-        if(Mathf.Abs(tranp.x - poscheckmovee.x) < 0.25f && Mathf.Abs(tranp.y - poscheckmovee.y) < 0.25f)
+        Vector3 headPos = transform.FindChild("head").position;
+        if(Mathf.Abs(headPos.x - posCheckMove.x) < 0.25f && Mathf.Abs(headPos.y - posCheckMove.y) < 0.25f)
         {
-            tcheckmovee += Time.deltaTime;
-            if (tcheckmovee >= 1)
+            tCheckMove += Time.deltaTime;
+            if (tCheckMove >= 1)
             {
-                tcheckmovee = 0;
+                tCheckMove = 0;
                 findDirectionMove(3);
             }
         }
         else
         {
-            tcheckmovee = 0;
-            poscheckmovee = tranp;
+            tCheckMove = 0;
+            posCheckMove = headPos;
         }
     }
 
@@ -318,11 +318,10 @@ public class EnemyControl : MonoBehaviour {
         {
             if(Playercontrol.listEnemy.Count > 1)
             {
-                int[] maphc = new int[] { 5, 5, 5, 5 };// 5: empty quadrant
-                int[] pointc = new int[] { -5, 3, 5, 3, 5, -3, -5, -3 };
-                int mep = inpart(transform.FindChild("head").position);
-                int pp = inpart(Playercontrol.Instance.head.transform.position);
-                maphc[pp] = pp;
+                int[] mapQuadrant = new int[] { 5, 5, 5, 5 };// 5: empty quadrant
+                int[] pointQuadrant = new int[] { -5, 3, 5, 3, 5, -3, -5, -3 };
+                int playerQuadrant = inpart(Playercontrol.Instance.head.transform.position);
+                mapQuadrant[playerQuadrant] = playerQuadrant;
                 bool check = false;
                 for(int x=0;x<Playercontrol.listEnemy.Count;x++)
                 {
@@ -331,8 +330,8 @@ public class EnemyControl : MonoBehaviour {
                     {
                         if (Playercontrol.listEnemy[x].stateMove == 1 || flag == 5)
                         {
-                            int v = inpart(Playercontrol.listEnemy[x].transform.FindChild("head").position);
-                            maphc[v] = v;
+                            int enemyQuadrant = inpart(Playercontrol.listEnemy[x].transform.FindChild("head").position);
+                            mapQuadrant[enemyQuadrant] = enemyQuadrant;
                         }
                         
                     } 
@@ -341,9 +340,9 @@ public class EnemyControl : MonoBehaviour {
                 {
                     for(int x=0;x<4;x++)
                     {
-                        if(maphc[x] == 5)
+                        if(mapQuadrant[x] == 5)
                         {
-                            Vector3 vv = new Vector3(pointc[2 * x], pointc[2 * x + 1], 0) - transform.position;
+                            Vector3 vv = new Vector3(pointQuadrant[2 * x], pointQuadrant[2 * x + 1], 0) - transform.position;
                             if(vv.magnitude != 0)
                             {
                                 stateMove = 0;
@@ -390,13 +389,13 @@ public class EnemyControl : MonoBehaviour {
             // Random.Range(1,100) returns 1 to 99. A charge happens on rolls under 90 (89 of 99),
             // or under 40 (39 of 99) once health is below 80%, and only while fewer than two
             // enemies are charging.
-            int value = 90;
+            int chance = 90;
             if (myBlood / Playercontrol.Instance.TotalBloodEnemy < 0.8f)
             {
-                value = 40;
+                chance = 40;
             }
-            int x = Random.Range(1, 100);
-            if (x < value && Playercontrol.Instance.countEnemyMoveFight < 2)
+            int roll = Random.Range(1, 100);
+            if (roll < chance && Playercontrol.Instance.countEnemyMoveFight < 2)
             {
                 if (Playercontrol.Instance != null)
                 {
@@ -480,9 +479,9 @@ public class EnemyControl : MonoBehaviour {
     public void updateBlood()
     {
         // Alpha is the share of health lost: with a total of 100 and myBlood at 25, alpha is 0.75.
-        float f = (Playercontrol.Instance.TotalBloodEnemy - myBlood) / Playercontrol.Instance.TotalBloodEnemy;
+        float opacity = (Playercontrol.Instance.TotalBloodEnemy - myBlood) / Playercontrol.Instance.TotalBloodEnemy;
         Color change = blood1.color;
-        change.a = f;
+        change.a = opacity;
         blood1.color = change;
         blood2.color = change;
     }
