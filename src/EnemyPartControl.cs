@@ -28,7 +28,7 @@ public class EnemyPartControl : MonoBehaviour
         // Contacts are ignored unless the match is in the Playing state.
         if (Playercontrol.Instance.stateMatch == MatchState.Playing)
         {
-            getEneymyController();
+            getEnemyController();
             if (enemy != null)
             {
                 if (collision.gameObject.tag == "player")
@@ -58,7 +58,7 @@ public class EnemyPartControl : MonoBehaviour
     {
         if (Playercontrol.Instance.stateMatch == MatchState.Playing)
         {
-            getEneymyController();
+            getEnemyController();
             if (enemy != null)
             {
                 // The wall just bounced off is remembered by name, so staying in contact with it
@@ -78,24 +78,24 @@ public class EnemyPartControl : MonoBehaviour
 
                 }
 
-                Transform nametranform = collision.gameObject.transform;
+                Transform enemyRoot = collision.gameObject.transform;
                 // Walks up from the hit collider to the first ancestor whose name contains
                 // "Enemy"; null if there is none.
-                while (nametranform != null && nametranform.gameObject.name.Contains("Enemy") == false)
+                while (enemyRoot != null && enemyRoot.gameObject.name.Contains("Enemy") == false)
                 {
-                    nametranform = nametranform.parent;
+                    enemyRoot = enemyRoot.parent;
                 }
                 if (enemy.flagchangeVelocity <= 0)
                 {
-                    if (nametranform != null)
+                    if (enemyRoot != null)
                     {
                         // The name comparison stops an enemy bouncing off its own parts.
                         if (collision.gameObject.tag == "enemy"
-                            && nametranform.gameObject.name != enemy.gameObject.name)
+                            && enemyRoot.gameObject.name != enemy.gameObject.name)
                         {
                             enemy.myVelocity = Vector3.zero;
 
-                            Vector3 target = nametranform.FindChild("leg_r").FindChild("leg_2").position;
+                            Vector3 target = enemyRoot.FindChild("leg_r").FindChild("leg_2").position;
                             Vector3 source = enemy.gameObject.transform.FindChild("leg_r").FindChild("leg_2").position;
                             Vector3 vector = target - source;
                             float magnitude = vector.magnitude;
@@ -109,7 +109,7 @@ public class EnemyPartControl : MonoBehaviour
                                 vector.y = (vector.y * 6) / magnitude;
                                 enemy.myVelocity = -vector;
 
-                                (nametranform.gameObject.GetComponent<EnemyControl>()).myVelocity = vector;
+                                enemyRoot.gameObject.GetComponent<EnemyControl>().myVelocity = vector;
 
                             }
                             else
@@ -136,18 +136,18 @@ public class EnemyPartControl : MonoBehaviour
     /// Caches the EnemyControl found on the parent, or on the grandparent when the parent's name
     /// lacks "Enemy". The lookup only runs while the cache is still null.
     /// </summary>
-    public void getEneymyController()
+    public void getEnemyController()
     {
         if (enemy == null)
         {
-            Transform transform = this.transform.parent;
-            if (transform.gameObject.name.Contains("Enemy") == false)
+            Transform parent = transform.parent;
+            if (parent.gameObject.name.Contains("Enemy") == false)
             {
-                transform = transform.parent;
+                parent = parent.parent;
             }
-            if (transform != null)
+            if (parent != null)
             {
-                enemy = transform.gameObject.GetComponent<EnemyControl>();
+                enemy = parent.gameObject.GetComponent<EnemyControl>();
             }
         }
     }

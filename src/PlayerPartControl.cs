@@ -44,14 +44,14 @@ public class PlayerPartControl : MonoBehaviour
                     fx.transform.position = new Vector3(contact.point.x, contact.point.y, 0);
                     Playercontrol.Instance.listEffect.Add(fx);
 
-                    GameObject TranferPartOfControl = collision.gameObject.transform.parent.gameObject;
+                    GameObject enemyRoot = collision.gameObject.transform.parent.gameObject;
                     // Enemy parts sit one or two levels below the object named "Enemy", which
                     // holds the EnemyControl.
-                    if(TranferPartOfControl.name.Contains("Enemy")==false)
+                    if(enemyRoot.name.Contains("Enemy")==false)
                     {
-                        TranferPartOfControl = TranferPartOfControl.transform.parent.gameObject;
+                        enemyRoot = enemyRoot.transform.parent.gameObject;
                     }
-                    EnemyControl ec = TranferPartOfControl.GetComponent<EnemyControl>();
+                    EnemyControl ec = enemyRoot.GetComponent<EnemyControl>();
 
                     if (Playercontrol.Instance.playerStateFight == PlayState.Free
                         && ec.enemyStateFight == PlayState.Free)
@@ -92,13 +92,13 @@ public class PlayerPartControl : MonoBehaviour
                     return;
                 }
             }
-            GameObject parentname = collision.gameObject.transform.parent.gameObject;
-            if (parentname.name.Contains("Enemy") == false)
+            GameObject enemyObject = collision.gameObject.transform.parent.gameObject;
+            if (enemyObject.name.Contains("Enemy") == false)
             {
-                parentname = parentname.transform.parent.gameObject;
+                enemyObject = enemyObject.transform.parent.gameObject;
             }
             
-            EnemyControl enemy = parentname.GetComponent<EnemyControl>();
+            EnemyControl enemy = enemyObject.GetComponent<EnemyControl>();
             // When both sides are already Fight or Die, the contact has no knockback and deals no
             // damage.
             if ((enemy.enemyStateFight == PlayState.Die || enemy.enemyStateFight == PlayState.Fight)
