@@ -136,14 +136,13 @@ public class HeperManager : MonoBehaviour
     /// </summary>
     private void _showAdsFull(Boolean isbegin)
     {
-        int typeads = 0;
         // The list must not be empty; indexing it at 0 would throw.
         if (idxShowFull >= _liststepshow.Count)
         {
             idxShowFull = 0;
         }
 
-        typeads = _liststepshow[idxShowFull];
+        int typeads = _liststepshow[idxShowFull];
 
         idxShowFull++;
         if (idxShowFull >= _liststepshow.Count)
@@ -197,8 +196,7 @@ public class HeperManager : MonoBehaviour
 
     //admode
     private void initAdmode() {
-        string adid = string.Empty;
-        adid = ADMODE_FULL_ANDROID;
+        string adid = ADMODE_FULL_ANDROID;
         Debug.Log("AdsControl: init admode:" + adid);
         admodeInterstitial = new InterstitialAd(adid);
         admodeInterstitial.OnAdClosed += admodClose;
@@ -279,8 +277,7 @@ public class HeperManager : MonoBehaviour
         // Unity Ads is initialised only once per process.
         if (!Advertisement.isInitialized)
         {
-            string idAds = string.Empty;
-            idAds = UNITY_ANDROID;
+            string idAds = UNITY_ANDROID;
             Debug.Log("AdsControl: init UNITY:" + idAds);
             Advertisement.Initialize(idAds);
         }
@@ -304,11 +301,7 @@ public class HeperManager : MonoBehaviour
     private void initChartboostAds()
     {
         Debug.Log("AdsControl: initChartboostAds");
-        string ids = string.Empty;
-        string signs = string.Empty;
-        ids = CB_ANDROID;
-        signs = CB_SIGN_ANDROID;
-        Chartboost.CreateWithAppId(ids, signs);
+        Chartboost.CreateWithAppId(CB_ANDROID, CB_SIGN_ANDROID);
         Chartboost.cacheInterstitial(CBLocation.Default);
     }
 

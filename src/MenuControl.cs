@@ -107,9 +107,7 @@ public class MenuControl : MonoBehaviour
     }
     public void onClickBtRate()
     {
-        string linkURL = string.Empty;
-        linkURL = "market://details?id=com.12345678";
-        Application.OpenURL(linkURL);
+        Application.OpenURL("market://details?id=com.12345678");
     }
     public void onClickBtSetting()
     {

@@ -566,8 +566,8 @@ public class Playercontrol : MonoBehaviour {
 
     public void showAds()
     {
-        // The value is in whole seconds: ticks are 100 ns, so dividing by 10000000 gives seconds.
-        long now = (System.DateTime.Now.Ticks - 621355968000000000L) / 10000000;
+        // Whole seconds since 1 January 1970.
+        long now = (System.DateTime.Now.Ticks - 621355968000000000L) / System.TimeSpan.TicksPerSecond;
         if (now - timeShowAds >= 60)
         {
             HeperManager.Instance.showAdsFull();
